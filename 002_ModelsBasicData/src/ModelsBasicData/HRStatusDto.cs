@@ -1,0 +1,8 @@
+namespace Models.BasicData
+{
+    public class HRStatusDto
+    {
+        public int HRStatusCode { get; set; }
+        public int HRActive { get; set; }
+    }
+}

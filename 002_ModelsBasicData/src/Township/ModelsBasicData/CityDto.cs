@@ -1,0 +1,32 @@
+using FluentValidation;
+using Models.BasicData.Resource;
+
+namespace Models.BasicData
+{
+    public class CityDto
+    {
+        public int? CityCode { get; set; }
+        public string Name { get; set; }
+        public string Arabic_Name { get; set; }
+        public int CountryCode { get; set; }
+
+        public virtual CountryDto Country { get; set; }
+    }
+
+    public class CityValidator : AbstractValidator<CityDto>
+    {
+        public CityValidator()
+        {
+            RuleFor(x => x.Name)
+                .NotNull()
+                .NotEmpty()
+                    .WithMessage(BasicDataCommonRes.NameRequired)
+                .Length(0, 250);
+            RuleFor(x => x.Arabic_Name)
+                .NotNull()
+                .NotEmpty()
+                    .WithMessage(BasicDataCommonRes.Arabic_NameRequired)
+                .Length(0, 250);
+        }
+    }
+}

@@ -1,0 +1,118 @@
+namespace API.BasicData.Controllers
+{
+    using BLL.BasicData._IAppServices;
+    using Microsoft.AspNetCore.Mvc;
+    using Models.BasicData;
+    using SharedKernel.Global.Filters;
+    using DALTATO.ExtensionMethods;
+    using System;
+    using System.Net;
+    using System.Threading.Tasks;
+
+    [Route("[controller]")]
+    [ApiController]
+    public class OrganizationGroupController : DALTATOControllerBaseController
+    {
+        private readonly IOrganizationGroupAppService _appService;
+
+        public OrganizationGroupController(IOrganizationGroupAppService appService)
+        {
+            _appService = appService;
+        }
+
+        [HttpPost]
+        [Route("SearchOrganizationGroup")]
+        public async Task<IActionResult> SearchOrganizationGroup([FromBody] BasicQuickSearchDto search)
+        {
+            try
+            {
+                return Ok(_appService.SearchOrganizationGroup(search));
+            }
+            catch (Exception ex)
+            {
+                return Problem(ex.Source, ex.StackTrace, 500, ex.Message, ex.ToString());
+            }
+        }
+
+        [HttpGet]
+        public async Task<IActionResult> Get()
+        {
+            try
+            {
+                return Ok(await _appService.GetAll());
+            }
+            catch (Exception ex)
+            {
+                return Problem(ex.Source, ex.StackTrace, 500, ex.Message, ex.ToString());
+            }
+        }
+
+        [HttpGet("{id}")]
+        public async Task<IActionResult> Get(int id)
+        {
+            try
+            {
+                return Ok(await _appService.GetById(id));
+            }
+            catch (Exception ex)
+            {
+                return Problem(ex.Source, ex.StackTrace, 500, ex.Message, ex.ToString());
+            }
+        }
+
+        [DALTATOAuthorizationAction]
+        [HttpPut("{id}")]
+        public async Task<IActionResult> Put(int id, [FromBody] OrganizationGroupDto value)
+        {
+              value.Audit = CreateModifyDto.CreateFactory(ActionBy, ActionDate, CreateModifyDto.FillOptions.CreateAndModify);
+
+            try
+            {
+                _appService.LogData = DAL.BasicData.LogData.CreateLogData(IPAddress, ActionBy, MenuCode, WinUserName, IsAuditingDataEnabled);
+                await _appService.Save(value, id);
+                return Ok(value);
+            }
+            catch (Exception ex)
+            {
+                return Problem(ex.Source, ex.StackTrace, 500, ex.Message, ex.ToString());
+            }
+        }
+
+        [DALTATOAuthorizationAction]
+        [HttpPost]
+        public async Task<IActionResult> Post([FromBody] OrganizationGroupDto value)
+        {
+            value.Audit =CreateModifyDto.CreateFactory(ActionBy, ActionDate, CreateModifyDto.FillOptions.OnlyCreate);
+
+            try
+            {
+                _appService.LogData = DAL.BasicData.LogData.CreateLogData(IPAddress, ActionBy, MenuCode, WinUserName, IsAuditingDataEnabled);
+                await _appService.Save(value, 0);
+                return Ok(value);
+            }
+            catch (Exception ex)
+            {
+                return Problem(ex.Source, ex.StackTrace, 500, ex.Message, ex.ToString());
+            }
+        }
+
+        [DALTATOAuthorizationAction]
+        [HttpDelete("{id}")]
+        public async Task<IActionResult> Delete(int id)
+        {
+            try
+            {
+                _appService.LogData = DAL.BasicData.LogData.CreateLogData(IPAddress, ActionBy, MenuCode, WinUserName, IsAuditingDataEnabled);
+                await _appService.Remove(id);
+                return Ok(HttpStatusCode.OK);
+            }
+            catch (Exception ex)
+            {
+                return Problem(ex.Source, ex.StackTrace, 500, ex.Message, ex.ToString());
+            }
+        }
+
+
+    }
+
+}

@@ -1,0 +1,110 @@
+using BLL.BasicData._IAppServices;
+using DAL.BasicData;
+using Microsoft.AspNetCore.Mvc;
+using Models.BasicData;
+using Models.BasicData.Resource;
+using System;
+using System.Net;
+using System.Threading.Tasks;
+
+namespace API.BasicData.Controllers
+{
+    [Route("[controller]")]
+    [ApiController]
+    public class PositionController : DALTATOControllerBaseController
+    {
+        private readonly IPositionAppService _appService;
+
+        public PositionController(
+            IPositionAppService appService)
+        {
+            _appService = appService;
+        }
+
+        [HttpGet]
+        public async Task<IActionResult> Get()
+        {
+            try
+            {
+                var retVal = await _appService.GetAll();
+                return Ok(retVal);
+            }
+            catch (Exception e)
+            {
+                return Problem(e.Source, e.StackTrace, 500, e.Message, e.ToString());
+            }
+        }
+
+        [HttpGet("{id}")]
+        public async Task<IActionResult> Get(String id)
+        {
+            try
+            {
+                var retVal = await _appService.GetById(id);
+                return Ok(retVal);
+            }
+            catch (Exception e)
+            {
+                return Problem(e.Source, e.StackTrace, 500, e.Message, e.ToString());
+            }
+        }
+        [HttpPut("{id}")]
+        public async Task<IActionResult> Put(String id, PositionDto value)
+        {
+            try
+            {
+                _appService.LogData = LogData.CreateLogData(IPAddress, ActionBy, MenuCode, WinUserName, IsAuditingDataEnabled);
+                var isSuccess = await _appService.Save(value, id);
+                return Ok(value);
+            }
+            catch (Exception e)
+            {
+                return Problem(e.Source, e.StackTrace, 500, e.Message, e.ToString());
+            }
+        }
+
+        [HttpPost]
+        public async Task<IActionResult> Post([FromBody] PositionDto value)
+        {
+            try
+            {
+                _appService.LogData = LogData.CreateLogData(IPAddress, ActionBy, MenuCode, WinUserName, IsAuditingDataEnabled);
+                var isSuccess = await _appService.Save(value);
+                return Ok(value);
+            }
+            catch (Exception e)
+            {
+                return Problem(e.Source, e.StackTrace, 500, e.Message, e.ToString());
+            }
+        }
+        [HttpDelete("{id}")]
+        public async Task<IActionResult> Delete(String id)
+        {
+            try
+            {
+                _appService.LogData = LogData.CreateLogData(IPAddress, ActionBy, MenuCode, WinUserName, IsAuditingDataEnabled);
+                await _appService.Remove(id);
+                return Ok(HttpStatusCode.OK);
+            }
+            catch (Exception e)
+            {
+                return Problem(e.Source, e.StackTrace, 500, e.Message, e.ToString());
+            }
+        }
+
+        [HttpGet]
+        [Route("GetJobsByCategory")]
+        public async Task<IActionResult> GetJobsByCategory(Int32 jobCategoryCode)
+        {
+            try
+            {
+                var retVal = await _appService.GetJobsByCategory(jobCategoryCode);
+                return Ok(retVal);
+            }
+            catch (Exception e)
+            {
+                return Problem(e.Source, e.StackTrace, 500, e.Message, e.ToString());
+            }
+        }
+    }
+}
