@@ -280,7 +280,7 @@ namespace Logging
                         .Select(p => entry.Property(p.Name).CurrentValue)
                         .ToArray<object>();
             var id = primaryKeys[0];
-            return (int)id > 0 ? id.ToString() : "0";
+            return id is string || Convert.ToInt64(id) > 0 ? id.ToString() : "0";
         }
 
 

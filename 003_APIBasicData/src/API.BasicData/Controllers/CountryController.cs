@@ -4,7 +4,7 @@ namespace API.BasicData.Controllers
     using Microsoft.AspNetCore.Mvc;
     using Models.BasicData;
     using SharedKernel.Global.Filters;
-    using DALTATO.ExtensionMethods;
+    using SST.ExtensionMethods;
     using System;
     using System.Net;
     using System.Threading.Tasks;

@@ -4,7 +4,7 @@ namespace API.BasicData.Controllers
     using Microsoft.AspNetCore.Mvc;
     using Models.BasicData;
     using SharedKernel.Global.Filters;
-    using DALTATO.ExtensionMethods;
+    using SST.ExtensionMethods;
     using System;
     using System.Net;
     using System.Threading.Tasks;
@@ -66,7 +66,7 @@ namespace API.BasicData.Controllers
         [HttpPut("{id}")]
         public async Task<IActionResult> Put(int id, [FromBody] OrganizationCategoryDto value)
         {
-            value.Audit = CreateModifyDto.CreateFactory(ActionBy, ActionDate, CreateModifyDto.FillOptions.CreateAndModify);
+            value.Audit = CreateModifyDto.CreateFactory(ActionBy, ActionDate, CreateModifyDto.FillOptions.ModificationProperties);
             try
             {
                 _appService.LogData = DAL.BasicData.LogData.CreateLogData(IPAddress, ActionBy, MenuCode, WinUserName, IsAuditingDataEnabled);
@@ -83,7 +83,7 @@ namespace API.BasicData.Controllers
         [HttpPost]
         public async Task<IActionResult> Post([FromBody] OrganizationCategoryDto value)
         {
-             value.Audit = CreateModifyDto.CreateFactory(ActionBy, ActionDate, CreateModifyDto.FillOptions.OnlyCreate);
+             value.Audit = CreateModifyDto.CreateFactory(ActionBy, ActionDate, CreateModifyDto.FillOptions.CreationProperties);
             try
             {
                 _appService.LogData = DAL.BasicData.LogData.CreateLogData(IPAddress, ActionBy, MenuCode, WinUserName, IsAuditingDataEnabled);

@@ -54,7 +54,7 @@ namespace API.BasicData.Controllers
         public async Task<IActionResult> Put(int id, [FromBody] OrganizationStructureDto value)
         {
 
-              value.Audit = CreateModifyDto.CreateFactory(ActionBy, ActionDate, CreateModifyDto.FillOptions.CreateAndModify);
+              value.Audit = CreateModifyDto.CreateFactory(ActionBy, ActionDate, CreateModifyDto.FillOptions.ModificationProperties);
 
               _appService.LogData = LogData.CreateLogData(IPAddress, ActionBy, MenuCode, WinUserName, IsAuditingDataEnabled);
               try
@@ -74,7 +74,7 @@ namespace API.BasicData.Controllers
         [HttpPost]
         public async Task<IActionResult> Post([FromBody] OrganizationStructureDto value)
         {
-              value.Audit = CreateModifyDto.CreateFactory(ActionBy, ActionDate, CreateModifyDto.FillOptions.OnlyCreate);
+              value.Audit = CreateModifyDto.CreateFactory(ActionBy, ActionDate, CreateModifyDto.FillOptions.CreationProperties);
 
               _appService.LogData = LogData.CreateLogData(IPAddress, ActionBy, MenuCode, WinUserName, IsAuditingDataEnabled);
               try

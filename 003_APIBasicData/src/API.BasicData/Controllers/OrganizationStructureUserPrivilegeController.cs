@@ -27,16 +27,16 @@ namespace API.BasicData.Controllers
                 _appService.LogData = DAL.BasicData.LogData.CreateLogData(IPAddress, ActionBy, MenuCode, WinUserName,
                     IsAuditingDataEnabled);
                 value.Audit = CreationDto.CreateFactory(ActionBy, ActionDate,
-                    CreationDto.FillOptions.OnlyCreate);
+                    CreationDto.FillOptions.CreationProperties);
                 foreach (var item in value.OrgStructureUserEmployeeList)
                 {
                     item.Audit = CreationDto.CreateFactory(ActionBy, ActionDate,
-                        CreationDto.FillOptions.OnlyCreate);
+                        CreationDto.FillOptions.CreationProperties);
                 }
                 foreach (var item in value.OrgStructureUserPrivilegeList)
                 {
                     item.Audit = CreationDto.CreateFactory(ActionBy, ActionDate,
-                        CreationDto.FillOptions.OnlyCreate);
+                        CreationDto.FillOptions.CreationProperties);
                 }
                 await _appService.Save(value);
                 return Ok(value);

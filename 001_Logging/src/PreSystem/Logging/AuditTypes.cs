@@ -1,0 +1,9 @@
+namespace Logging
+{
+    public enum AuditTypes
+    {
+        Create,
+        Update,
+        Delete
+    }
+}
