@@ -54,9 +54,10 @@ namespace API.BasicData
             }
 
             using (var scope = app.ApplicationServices.CreateScope())
+            using (var logContext = new LogContext(Configuration.GetConnectionString("Logging")))
             {
                 scope.ServiceProvider.GetRequiredService<BasicDataContext>().Database.EnsureCreated();
-                new LogContext(Configuration.GetConnectionString("Logging")).Database.EnsureCreated();
+                logContext.Database.EnsureCreated();
             }
 
             app.UseRouting();
