@@ -87,7 +87,11 @@ namespace API.BasicData.Tests
         {
             var response = await request;
             Assert.Equal(HttpStatusCode.InternalServerError, response.StatusCode);
-            return (await response.Content.ReadFromJsonAsync<ProblemDetails>()).Title;
+            var problem = await response.Content.ReadFromJsonAsync<ProblemDetails>();
+            // nothing of the code behind it: no source, stack trace or exception text
+            Assert.Equal((null, null), (problem.Detail, problem.Instance));
+            Assert.DoesNotContain("   at ", problem.Type);
+            return problem.Title;
         }
     }
 }

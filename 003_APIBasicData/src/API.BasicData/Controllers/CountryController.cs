@@ -30,7 +30,7 @@ namespace API.BasicData.Controllers
             }
             catch (Exception ex)
             {
-                return Problem(ex.Source, ex.StackTrace, 500, ex.Message, ex.ToString());
+                return Problem(null, null, 500, ex.Message);
             }
         }
 
@@ -43,7 +43,7 @@ namespace API.BasicData.Controllers
             }
             catch (Exception ex)
             {
-                return Problem(ex.Source, ex.StackTrace, 500, ex.Message, ex.ToString());
+                return Problem(null, null, 500, ex.Message);
             }
         }
 
@@ -59,7 +59,7 @@ namespace API.BasicData.Controllers
             }
             catch (Exception ex)
             {
-                return Problem(ex.Source, ex.StackTrace, 500, ex.Message, ex.ToString());
+                return Problem(null, null, 500, ex.Message);
             }
         }
 
@@ -75,7 +75,7 @@ namespace API.BasicData.Controllers
             }
             catch (Exception ex)
             {
-                return Problem(ex.Source, ex.StackTrace, 500, ex.Message, ex.ToString());
+                return Problem(null, null, 500, ex.Message);
             }
         }
 
@@ -91,7 +91,7 @@ namespace API.BasicData.Controllers
             }
             catch (Exception ex)
             {
-                return Problem(ex.Source, ex.StackTrace, 500, ex.Message, ex.ToString());
+                return Problem(null, null, 500, ex.Message);
             }
         }
     }

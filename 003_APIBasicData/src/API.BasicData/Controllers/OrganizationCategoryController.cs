@@ -31,7 +31,7 @@ namespace API.BasicData.Controllers
             }
             catch (Exception ex)
             {
-                return Problem(ex.Source, ex.StackTrace, 500, ex.Message, ex.ToString());
+                return Problem(null, null, 500, ex.Message);
             }
         }
 
@@ -45,7 +45,7 @@ namespace API.BasicData.Controllers
             }
             catch (Exception ex)
             {
-                return Problem(ex.Source, ex.StackTrace, 500, ex.Message, ex.ToString());
+                return Problem(null, null, 500, ex.Message);
             }
         }
 
@@ -58,7 +58,7 @@ namespace API.BasicData.Controllers
             }
             catch (Exception ex)
             {
-                return Problem(ex.Source, ex.StackTrace, 500, ex.Message, ex.ToString());
+                return Problem(null, null, 500, ex.Message);
             }
         }
 
@@ -75,7 +75,7 @@ namespace API.BasicData.Controllers
             }
             catch (Exception ex)
             {
-                return Problem(ex.Source, ex.StackTrace, 500, ex.Message, ex.ToString());
+                return Problem(null, null, 500, ex.Message);
             }
         }
 
@@ -92,7 +92,7 @@ namespace API.BasicData.Controllers
             }
             catch (Exception ex)
             {
-                return Problem(ex.Source, ex.StackTrace, 500, ex.Message, ex.ToString());
+                return Problem(null, null, 500, ex.Message);
             }
         }
 
@@ -108,7 +108,7 @@ namespace API.BasicData.Controllers
             }
             catch (Exception ex)
             {
-                return Problem(ex.Source, ex.StackTrace, 500, ex.Message, ex.ToString());
+                return Problem(null, null, 500, ex.Message);
             }
         }
 

@@ -30,7 +30,7 @@ namespace API.BasicData.Controllers
             }
             catch (Exception ex)
             {
-                return Problem(ex.Source, ex.StackTrace, 500, ex.Message, ex.ToString());
+                return Problem(null, null, 500, ex.Message);
             }
         }
 
@@ -43,7 +43,7 @@ namespace API.BasicData.Controllers
             }
             catch (Exception ex)
             {
-                return Problem(ex.Source, ex.StackTrace, 500, ex.Message, ex.ToString());
+                return Problem(null, null, 500, ex.Message);
             }
         }
 
@@ -56,7 +56,7 @@ namespace API.BasicData.Controllers
             }
             catch (Exception ex)
             {
-                return Problem(ex.Source, ex.StackTrace, 500, ex.Message, ex.ToString());
+                return Problem(null, null, 500, ex.Message);
             }
         }
 
@@ -74,7 +74,7 @@ namespace API.BasicData.Controllers
             }
             catch (Exception ex)
             {
-                return Problem(ex.Source, ex.StackTrace, 500, ex.Message, ex.ToString());
+                return Problem(null, null, 500, ex.Message);
             }
         }
 
@@ -92,7 +92,7 @@ namespace API.BasicData.Controllers
             }
             catch (Exception ex)
             {
-                return Problem(ex.Source, ex.StackTrace, 500, ex.Message, ex.ToString());
+                return Problem(null, null, 500, ex.Message);
             }
         }
 
@@ -108,7 +108,7 @@ namespace API.BasicData.Controllers
             }
             catch (Exception ex)
             {
-                return Problem(ex.Source, ex.StackTrace, 500, ex.Message, ex.ToString());
+                return Problem(null, null, 500, ex.Message);
             }
         }
 

@@ -32,7 +32,7 @@ namespace API.BasicData.Controllers
             }
             catch (Exception ex)
             {
-                return Problem(ex.Source, ex.StackTrace, 500, ex.Message, ex.ToString());
+                return Problem(null, null, 500, ex.Message);
             }
         }
 
@@ -45,7 +45,7 @@ namespace API.BasicData.Controllers
             }
             catch (Exception ex)
             {
-                return Problem(ex.Source, ex.StackTrace, 500, ex.Message, ex.ToString());
+                return Problem(null, null, 500, ex.Message);
             }
         }
 
@@ -64,7 +64,7 @@ namespace API.BasicData.Controllers
               }
               catch (Exception ex)
               {
-                  return Problem(ex.Source, ex.StackTrace, 500, ex.Message, ex.ToString());
+                  return Problem(null, null, 500, ex.Message);
               }
 
 
@@ -84,7 +84,7 @@ namespace API.BasicData.Controllers
               }
               catch (Exception ex)
               {
-                  return Problem(ex.Source, ex.StackTrace, 500, ex.Message, ex.ToString());
+                  return Problem(null, null, 500, ex.Message);
               }
         }
 
@@ -100,10 +100,11 @@ namespace API.BasicData.Controllers
             }
             catch (Exception ex)
             {
-                return Problem(ex.Source, ex.StackTrace, 500, ex.Message, ex.ToString());
+                return Problem(null, null, 500, ex.Message);
             }
         }
 
+        [DALTATOAuthorizationAction]
         [HttpGet]
         [Route("ChangeParentOrganizationStructure")]
         public async Task<IActionResult> ChangeParentOrganizationStructure(int organizationStructureId, int newParentCode)
@@ -114,7 +115,7 @@ namespace API.BasicData.Controllers
             }
             catch (Exception ex)
             {
-                return Problem(ex.Source, ex.StackTrace, 500, ex.Message, ex.ToString());
+                return Problem(null, null, 500, ex.Message);
             }
         }
 
@@ -129,7 +130,7 @@ namespace API.BasicData.Controllers
             }
             catch (Exception ex)
             {
-                return Problem(ex.Source, ex.StackTrace, 500, ex.Message, ex.ToString());
+                return Problem(null, null, 500, ex.Message);
             }
         }
 
@@ -143,7 +144,7 @@ namespace API.BasicData.Controllers
             }
             catch (Exception ex)
             {
-                return Problem(ex.Source, ex.StackTrace, 500, ex.Message, ex.ToString());
+                return Problem(null, null, 500, ex.Message);
             }
         }
 
@@ -157,7 +158,7 @@ namespace API.BasicData.Controllers
             }
             catch (Exception ex)
             {
-                return Problem(ex.Source, ex.StackTrace, 500, ex.Message, ex.ToString());
+                return Problem(null, null, 500, ex.Message);
             }
         }
 
@@ -171,7 +172,7 @@ namespace API.BasicData.Controllers
             }
             catch (Exception ex)
             {
-                return Problem(ex.Source, ex.StackTrace, 500, ex.Message, ex.ToString());
+                return Problem(null, null, 500, ex.Message);
             }
         }
 

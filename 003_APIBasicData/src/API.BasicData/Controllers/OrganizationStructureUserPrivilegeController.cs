@@ -43,7 +43,7 @@ namespace API.BasicData.Controllers
             }
             catch (Exception ex)
             {
-                return Problem(ex.Source, ex.StackTrace, 500, ex.Message, ex.ToString());
+                return Problem(null, null, 500, ex.Message);
             }
         }
 
@@ -57,7 +57,7 @@ namespace API.BasicData.Controllers
             }
             catch (Exception ex)
             {
-                return Problem(ex.Source, ex.StackTrace, 500, ex.Message, ex.ToString());
+                return Problem(null, null, 500, ex.Message);
             }
         }
 
@@ -71,7 +71,7 @@ namespace API.BasicData.Controllers
             }
             catch (Exception ex)
             {
-                return Problem(ex.Source, ex.StackTrace, 500, ex.Message, ex.ToString());
+                return Problem(null, null, 500, ex.Message);
             }
         }
 

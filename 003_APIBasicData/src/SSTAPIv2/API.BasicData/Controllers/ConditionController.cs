@@ -30,7 +30,7 @@ namespace API.BasicData.Controllers
             }
             catch (Exception e)
             {
-                return Problem(e.Source, e.StackTrace, 500, e.Message, e.ToString());
+                return Problem(null, null, 500, e.Message);
             }
         }
 
@@ -44,7 +44,7 @@ namespace API.BasicData.Controllers
             }
             catch (Exception e)
             {
-                return Problem(e.Source, e.StackTrace, 500, e.Message, e.ToString());
+                return Problem(null, null, 500, e.Message);
             }
         }
 
@@ -63,7 +63,7 @@ namespace API.BasicData.Controllers
             }
             catch (Exception e)
             {
-                return Problem(e.Source, e.StackTrace, 500, e.Message, e.ToString());
+                return Problem(null, null, 500, e.Message);
             }
         }
 
@@ -82,7 +82,7 @@ namespace API.BasicData.Controllers
             }
             catch (Exception e)
             {
-                return Problem(e.Source, e.StackTrace, 500, e.Message, e.ToString());
+                return Problem(null, null, 500, e.Message);
             }
         }
 
@@ -101,7 +101,7 @@ namespace API.BasicData.Controllers
             }
             catch (Exception e)
             {
-                return Problem(e.Source, e.StackTrace, 500, e.Message, e.ToString());
+                return Problem(null, null, 500, e.Message);
             }
         }
     }

@@ -34,7 +34,7 @@ namespace API.BasicData.Controllers
             }
             catch (Exception e)
             {
-                return Problem(e.Source, e.StackTrace, 500, e.Message, e.ToString());
+                return Problem(null, null, 500, e.Message);
             }
         }
 
@@ -48,7 +48,7 @@ namespace API.BasicData.Controllers
             }
             catch (Exception e)
             {
-                return Problem(e.Source, e.StackTrace, 500, e.Message, e.ToString());
+                return Problem(null, null, 500, e.Message);
             }
         }
 
@@ -77,7 +77,7 @@ namespace API.BasicData.Controllers
             }
             catch (Exception e)
             {
-                return Problem(e.Source, e.StackTrace, 500, e.Message, e.ToString());
+                return Problem(null, null, 500, e.Message);
             }
         }
 
@@ -91,7 +91,7 @@ namespace API.BasicData.Controllers
             }
             catch (Exception e)
             {
-                return Problem(e.Source, e.StackTrace, 500, e.Message, e.ToString());
+                return Problem(null, null, 500, e.Message);
             }
         }
 
@@ -117,7 +117,7 @@ namespace API.BasicData.Controllers
             }
             catch (Exception e)
             {
-                return Problem(e.Source, e.StackTrace, 500, e.Message, e.ToString());
+                return Problem(null, null, 500, e.Message);
             }
         }
         [HttpGet]
@@ -131,7 +131,7 @@ namespace API.BasicData.Controllers
             }
             catch (Exception e)
             {
-                return Problem(e.Source, e.StackTrace, 500, e.Message, e.ToString());
+                return Problem(null, null, 500, e.Message);
             }
         }
 

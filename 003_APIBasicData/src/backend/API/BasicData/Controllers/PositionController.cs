@@ -31,7 +31,7 @@ namespace API.BasicData.Controllers
             }
             catch (Exception e)
             {
-                return Problem(e.Source, e.StackTrace, 500, e.Message, e.ToString());
+                return Problem(null, null, 500, e.Message);
             }
         }
 
@@ -45,7 +45,7 @@ namespace API.BasicData.Controllers
             }
             catch (Exception e)
             {
-                return Problem(e.Source, e.StackTrace, 500, e.Message, e.ToString());
+                return Problem(null, null, 500, e.Message);
             }
         }
         [HttpPut("{id}")]
@@ -59,7 +59,7 @@ namespace API.BasicData.Controllers
             }
             catch (Exception e)
             {
-                return Problem(e.Source, e.StackTrace, 500, e.Message, e.ToString());
+                return Problem(null, null, 500, e.Message);
             }
         }
 
@@ -74,7 +74,7 @@ namespace API.BasicData.Controllers
             }
             catch (Exception e)
             {
-                return Problem(e.Source, e.StackTrace, 500, e.Message, e.ToString());
+                return Problem(null, null, 500, e.Message);
             }
         }
         [HttpDelete("{id}")]
@@ -88,7 +88,7 @@ namespace API.BasicData.Controllers
             }
             catch (Exception e)
             {
-                return Problem(e.Source, e.StackTrace, 500, e.Message, e.ToString());
+                return Problem(null, null, 500, e.Message);
             }
         }
 
@@ -103,7 +103,7 @@ namespace API.BasicData.Controllers
             }
             catch (Exception e)
             {
-                return Problem(e.Source, e.StackTrace, 500, e.Message, e.ToString());
+                return Problem(null, null, 500, e.Message);
             }
         }
     }

@@ -30,7 +30,7 @@ namespace API.BasicData.Controllers
             }
             catch (Exception e)
             {
-                return Problem(e.Source, e.StackTrace, 500, e.Message, e.ToString());
+                return Problem(null, null, 500, e.Message);
             }
         }
 
@@ -44,7 +44,7 @@ namespace API.BasicData.Controllers
             }
             catch (Exception e)
             {
-                return Problem(e.Source, e.StackTrace, 500, e.Message, e.ToString());
+                return Problem(null, null, 500, e.Message);
             }
         }
         [HttpPut("{id}")]
@@ -58,7 +58,7 @@ namespace API.BasicData.Controllers
             }
             catch (Exception e)
             {
-                return Problem(e.Source, e.StackTrace, 500, e.Message, e.ToString());
+                return Problem(null, null, 500, e.Message);
             }
         }
 
@@ -73,7 +73,7 @@ namespace API.BasicData.Controllers
             }
             catch (Exception e)
             {
-                return Problem(e.Source, e.StackTrace, 500, e.Message, e.ToString());
+                return Problem(null, null, 500, e.Message);
             }
         }
         [HttpDelete("{id}")]
@@ -87,7 +87,7 @@ namespace API.BasicData.Controllers
             }
             catch (Exception e)
             {
-                return Problem(e.Source, e.StackTrace, 500, e.Message, e.ToString());
+                return Problem(null, null, 500, e.Message);
             }
         }
     }
