@@ -127,14 +127,17 @@ namespace API.BasicData.Tests
             await client.PostAsJsonAsync("/Religion", new ReligionDto { Name = "Islam", Arabic_Name = "الإسلام" }).As<ReligionDto>();
             await client.PutAsJsonAsync("/Religion/1", new ReligionDto { Name = "Islam2", Arabic_Name = "الإسلام" }).As<ReligionDto>();
             await client.PostAsJsonAsync("/Position", new PositionDto { PositionCode = "P1", Name = "Engineer", JobCategoryCode = 1 }).As<PositionDto>();
+            await client.PutAsJsonAsync("/Position/P1", new PositionDto { PositionCode = "P1", Name = "Engineer", JobCategoryCode = 1, AverageSalary = 10.5 }).As<PositionDto>();
             await client.DeleteAsync("/Position/P1").As<HttpStatusCode>();
 
             var rows = api.AuditRows();
-            Assert.Equal(new[] { "C dbo.Country", "C dbo.Religion", "U dbo.Religion", "C dbo.Position", "D dbo.Position" },
+            Assert.Equal(new[] { "C dbo.Country", "C dbo.Religion", "U dbo.Religion", "C dbo.Position", "U dbo.Position", "D dbo.Position" },
                 rows.Select(r => $"{r.AuditType} {r.TableName}"));
             Assert.All(rows, r => Assert.Equal(7, r.UserCode));
             Assert.Equal(("1", "{\"Name\":\"Islam\"}", "{\"Name\":\"Islam2\"}"), (rows[2].EntityId, rows[2].OldValue, rows[2].NewValue));
-            Assert.Equal("P1", rows[4].EntityId);
+            // a column first filled is recorded too
+            Assert.Equal(("{\"AverageSalary\":\"\"}", "{\"AverageSalary\":\"10.5\"}"), (rows[4].OldValue, rows[4].NewValue));
+            Assert.Equal("P1", rows[5].EntityId);
         }
     }
 }

@@ -41,19 +41,22 @@ namespace Logging
             // Get the type of each object
             var sourceType = sourceObject.GetType();
             var targetType = destObject.GetType();
+            // a value type is changed in one boxed copy, which goes back into destObject at the end
+            object target = destObject;
 
             // Loop through the source fields
             foreach (var sourceField in sourceType.GetTypeInfo().DeclaredFields)
             {
                 // Get the matching field in the destination object
-                var targetProperty = targetType.GetField(sourceField.Name);
+                var targetProperty = targetType.GetField(sourceField.Name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
                 // If there is none, skip
                 if (targetProperty == null)
                     continue;
 
                 // Set the value in the destination
-                targetProperty.SetValue(destObject, sourceField.GetValue(sourceObject));
+                targetProperty.SetValue(target, sourceField.GetValue(sourceObject));
             }
+            destObject = (T)target;
         }
    
 
@@ -223,7 +226,7 @@ namespace Logging
                 var original = databaseValues[prop];
                 var current = entry.CurrentValues[prop];
 
-                if (original != null && current != null && !Equals(original, current))
+                if (!Equals(original, current))
                 {
                     newData.AppendFormat("\"{0}\":\"{1}\",", prop.Name, current);
                     oldData.AppendFormat("\"{0}\":\"{1}\",", prop.Name, original);
@@ -280,7 +283,7 @@ namespace Logging
                         .Select(p => entry.Property(p.Name).CurrentValue)
                         .ToArray<object>();
             var id = primaryKeys[0];
-            return id is string || Convert.ToInt64(id) > 0 ? id.ToString() : "0";
+            return Convert.GetTypeCode(id) is TypeCode.Empty or (>= TypeCode.Boolean and <= TypeCode.Decimal) && Convert.ToInt64(id) <= 0 ? "0" : id.ToString();
         }
 
 
