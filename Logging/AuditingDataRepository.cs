@@ -48,13 +48,13 @@ namespace Logging
             foreach (var sourceField in sourceType.GetTypeInfo().DeclaredFields)
             {
                 // Get the matching field in the destination object
-                var targetProperty = targetType.GetField(sourceField.Name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+                var targetField = targetType.GetField(sourceField.Name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
                 // If there is none, skip
-                if (targetProperty == null)
+                if (targetField == null)
                     continue;
 
                 // Set the value in the destination
-                targetProperty.SetValue(target, sourceField.GetValue(sourceObject));
+                targetField.SetValue(target, sourceField.GetValue(sourceObject));
             }
             destObject = (T)target;
         }
@@ -62,22 +62,22 @@ namespace Logging
 
         public List<AuditDataModel> GetLogEntries(List<EntityEntry> entries, LogDataModel logData)
         {
-            var logStatus = new List<AuditDataModel>();
-            var tableName1 = GetTableName(entries[0]);
+            var logEntries = new List<AuditDataModel>();
+            var firstTableName = GetTableName(entries[0]);
             var primaryKey = GetPrimaryKeyValue(entries[0]);
 
             foreach (var entry in entries)
             {
 
                 var tableName = GetTableName(entry);
-                var masterTable = tableName1 == tableName ? string.Empty : tableName1;
-                var masterEntity = tableName1 == tableName ? string.Empty : primaryKey;
+                var masterTable = firstTableName == tableName ? string.Empty : firstTableName;
+                var masterEntity = firstTableName == tableName ? string.Empty : primaryKey;
 
                 if (entry.State == EntityState.Added)
                 {
                     var newData = new StringBuilder();
                     SetAddedProperties(entry, newData);
-                    var logStatu = new AuditDataModel
+                    var logEntry = new AuditDataModel
                     {
 
                         AuditType = AuditTypes.Create,
@@ -99,7 +99,7 @@ namespace Logging
                         Remarks = "Inserting  " + logData.MenuDescription,
                         RemarksAr = "إضافة  " + logData.MenuDescriptionAr,
                     };
-                    logStatus.Add(logStatu);
+                    logEntries.Add(logEntry);
                 }
                 else if (entry.State == EntityState.Modified)
                 {
@@ -108,7 +108,7 @@ namespace Logging
                     SetModifiedProperties(entry, oldData, newData);
                     if (oldData.Length > 0 || newData.Length > 0)
                     {
-                        var logStatu = new AuditDataModel
+                        var logEntry = new AuditDataModel
                         {
                             AuditType = AuditTypes.Update,
                             TableName = tableName,
@@ -129,7 +129,7 @@ namespace Logging
                             Remarks = "Updating  " + logData.MenuDescription,
                             RemarksAr = "تعديل  " + logData.MenuDescriptionAr,
                         };
-                        logStatus.Add(logStatu);
+                        logEntries.Add(logEntry);
                     }
                 }
                 else if (entry.State == EntityState.Deleted)
@@ -138,7 +138,7 @@ namespace Logging
                     var oldData = new StringBuilder();
                     SetDeletedProperties(entry, oldData);
 
-                    var logStatu = new AuditDataModel
+                    var logEntry = new AuditDataModel
                     {
 
                         AuditType = AuditTypes.Delete,
@@ -160,12 +160,12 @@ namespace Logging
                         RemarksAr = "حذف  " + logData.MenuDescriptionAr,
 
                     };
-                    logStatus.Add(logStatu);
+                    logEntries.Add(logEntry);
                 }
 
 
             }
-            return logStatus;
+            return logEntries;
 
 
         }
@@ -265,9 +265,9 @@ namespace Logging
             {
                 if (dbEntry.Context.Model.FindEntityType(dbEntry.Entity.GetType().BaseType) != null)
                 {
-                    var schemaa = dbEntry.Context.Model.FindEntityType(dbEntry.Entity.GetType().BaseType)
+                    var schemaAnnotation = dbEntry.Context.Model.FindEntityType(dbEntry.Entity.GetType().BaseType)
                         .GetAnnotations().FirstOrDefault(a => a.Name == "Relational:Schema");
-                    schema = schemaa == null || schemaa.Value == null ? "dbo" : schemaa.Value.ToString();
+                    schema = schemaAnnotation == null || schemaAnnotation.Value == null ? "dbo" : schemaAnnotation.Value.ToString();
                 }
             }
             catch (Exception)
@@ -291,7 +291,7 @@ namespace Logging
 
         public void Log(List<AuditDataModel> models)
         {
-            var watch = new List<AuditData>(
+            var auditData = new List<AuditData>(
                 models.Select(
                     model => new AuditData
                     {
@@ -305,7 +305,7 @@ namespace Logging
                         RemarksAr = model.RemarksAr,
                         TimeAccessed = model.TimeAccessed,
                         AuditId = Guid.NewGuid(),
-                        AuditType = GetAuiditType(model.AuditType),
+                        AuditType = GetAuditType(model.AuditType),
                         TableName = model.TableName,
                         EntityId = model.EntityId,
                         MasterTableName = model.MasterTableName,
@@ -316,15 +316,15 @@ namespace Logging
                         UserNameWin = model.UserNameWin
                     })
                 );
-            if (!watch.Any())
+            if (!auditData.Any())
                 return;
 
-            _context.AuditData.AddRange(watch);
+            _context.AuditData.AddRange(auditData);
             _context.SaveChanges();
 
         }
 
-        private string GetAuiditType(AuditTypes auditType)
+        private string GetAuditType(AuditTypes auditType)
         {
             string type = "";
 
