@@ -21,13 +21,13 @@ namespace API.BasicData.Controllers
         {
             get
             {
-                StringValues header1;
-                Int32 headerValue1 = Convert.ToInt32(0);
-                if (Request.Headers.TryGetValue("actionBy", out header1))
+                StringValues header;
+                Int32 headerValue = 0;
+                if (Request.Headers.TryGetValue("actionBy", out header))
                 {
-                    headerValue1 = header1.Select(int.Parse).FirstOrDefault();
+                    headerValue = header.Select(int.Parse).FirstOrDefault();
                 }
-                return headerValue1;
+                return headerValue;
             }
         }
 
@@ -113,7 +113,7 @@ namespace API.BasicData.Controllers
             get
             {
                 StringValues header;
-                Int32 headerValue = Convert.ToInt32(0);
+                Int32 headerValue = 0;
                 if (Request.Headers.TryGetValue("_menuCodeSessionName", out header))
                 {
                     headerValue = header.Select(int.Parse).FirstOrDefault();
@@ -127,7 +127,7 @@ namespace API.BasicData.Controllers
             get
             {
                 StringValues header;
-                Boolean headerValue = Convert.ToBoolean(false);
+                Boolean headerValue = false;
                 if (Request.Headers.TryGetValue("AuditingDataEnabled", out header))
                 {
                     headerValue = header.Select(bool.Parse).FirstOrDefault();

@@ -108,8 +108,8 @@ namespace API.BasicData.Controllers
                 }
                 if( lstConditionCategoryidz == null || lstConditionCategoryidz.Count == 0)
                 {
-                    List<int> lstConditionCategoryIdz = await this._appService.GetConditionCategoryForPosition(positionCode);
-                    var lstCategories = await this._appServiceConditionCategory.GetByConditionCategoryIdz(lstConditionCategoryIdz);
+                    List<int> lstPositionConditionCategoryIdz = await this._appService.GetConditionCategoryForPosition(positionCode);
+                    var lstCategories = await this._appServiceConditionCategory.GetByConditionCategoryIdz(lstPositionConditionCategoryIdz);
                     lstConditionCategoryidz = lstCategories.Select(p => p.ConditioncategoryCode ?? 0).ToList();
                 }
                 var retVal = await _appService.GetPositionConditionToPosition(positionCode, lstConditionCategoryidz);

@@ -54,7 +54,7 @@ namespace API.BasicData.Controllers
             try
             {
                 _appService.LogData = LogData.CreateLogData(IPAddress, ActionBy, MenuCode, WinUserName, IsAuditingDataEnabled);
-                var isSuccess = await _appService.Save(value, id);
+                await _appService.Save(value, id);
                 return Ok(value);
             }
             catch (Exception e)
@@ -69,7 +69,7 @@ namespace API.BasicData.Controllers
             try
             {
                 _appService.LogData = LogData.CreateLogData(IPAddress, ActionBy, MenuCode, WinUserName, IsAuditingDataEnabled);
-                var isSuccess = await _appService.Save(value);
+                await _appService.Save(value);
                 return Ok(value);
             }
             catch (Exception e)

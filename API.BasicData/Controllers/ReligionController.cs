@@ -53,7 +53,7 @@ namespace API.BasicData.Controllers
             try
             {
                 _appService.LogData = LogData.CreateLogData(IPAddress, ActionBy, MenuCode, WinUserName, IsAuditingDataEnabled);
-                var isSuccess = await _appService.Save(value, id);
+                await _appService.Save(value, id);
                 return Ok(value);
             }
             catch (Exception e)
@@ -68,7 +68,7 @@ namespace API.BasicData.Controllers
             try
             {
                 _appService.LogData = LogData.CreateLogData(IPAddress, ActionBy, MenuCode, WinUserName, IsAuditingDataEnabled);
-                var isSuccess = await _appService.Save(value);
+                await _appService.Save(value);
                 return Ok(value);
             }
             catch (Exception e)

@@ -27,9 +27,9 @@ namespace API.BasicData.Controllers
         [HttpGet]
         public IEnumerable<WeatherForecast> Get()
         {
-            ILogger logger1 = _Factory.CreateLogger("WeatherForecast");
+            ILogger factoryLogger = _Factory.CreateLogger("WeatherForecast");
             _logger.LogDebug("From direct dependency injection");
-            logger1.LogDebug("From dependency injection factory");
+            factoryLogger.LogDebug("From dependency injection factory");
             _logger.LogDebug("From sevices");
             var rng = new Random();
             return Enumerable.Range(1, 5).Select(index => new WeatherForecast
